@@ -118,7 +118,7 @@ namespace Ixvavo.MobileTPS
             Application.targetFrameRate = 60;
             if (setPrefs)
             {
-                
+                PlayerPrefs.SetInt("CurrentLevel", lvl_no);
             }
             // Converts the stored level number to a 1-based index within this scene. For example,
             // CurrentLevel 7 with levelStartFrom 6 gives levelNo 2, which reads levels[1].
