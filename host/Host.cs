@@ -33,7 +33,7 @@ public static class Host
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string command = words.ElementAtOrDefault(0), name = words.ElementAtOrDefault(1);
         GameObject target = Tappable(name);
-        Component[] receivers = GameObject.Find(name)?.GetComponents<Component>().Where(c => c.GetType().GetMethod(words.Last(), Type.EmptyTypes) != null).ToArray();
+        var receivers = GameObject.Find(name)?.GetComponents<Component>().Select(c => (c, method: c.GetType().GetMethod(words.Last(), Type.EmptyTypes))).Where(r => r.method != null).ToArray();
         int frames = 1;
         switch (command)
         {
@@ -54,9 +54,9 @@ public static class Host
                 break;
             case "send" when words.Length == 3 && receivers?.Length > 0:
                 // As the engine's SendMessage: each public method of that name on the object's components.
-                foreach (Component c in receivers)
+                foreach (var (c, method) in receivers)
                 {
-                    c.GetType().GetMethod(words[2], Type.EmptyTypes).Invoke(c, null);
+                    method.Invoke(c, null);
                 }
                 break;
             default:
@@ -69,7 +69,7 @@ public static class Host
     // An active object that a finger can reach: not hidden by a disabled Image, not a locked Button.
     static GameObject Tappable(string name)
     {
-        GameObject g = name == null ? null : GameObject.Find(name);
+        GameObject g = GameObject.Find(name);
         return g == null || g.GetComponent<Image>()?.enabled == false || g.GetComponent<Button>()?.interactable == false ? null : g;
     }
 
