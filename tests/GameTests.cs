@@ -186,10 +186,12 @@ public class GameTests
     [Fact]
     public void PauseFreezesTheCountdownAndResumeGoesOn()
     {
-        Do("click Play", "click 1", "click Start", "wait 1", "click Pause");
+        Do("click Play", "click 1", "click Start", "wait 4", "click Pause");
         float left = Level.sliderTime.value;
+        int zombies = Zombies.Length;
         Do("wait 5");
         Assert.True(Level.pnlPause.activeSelf);
+        Assert.Equal(zombies, Zombies.Length);
         Assert.Equal(left, Level.sliderTime.value);
         Do("click Resume", "wait 1");
         Assert.False(Level.pnlPause.activeSelf);

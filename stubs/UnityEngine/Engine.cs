@@ -38,7 +38,6 @@ namespace UnityEngine
             }
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.realtimeSinceStartup += seconds;
             foreach (var b in Behaviours().Where(b => !b.awoken))
             {
                 b.awoken = true;

@@ -31,7 +31,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float timeScale = 1f, deltaTime, time, realtimeSinceStartup;
+        public static float timeScale = 1f, deltaTime, time;
     }
 
     public static class Random
@@ -148,11 +148,6 @@ namespace UnityEngine
     public class WaitForSeconds : CustomYieldInstruction
     {
         public WaitForSeconds(float seconds) : base(() => Time.time, seconds) { }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public WaitForSecondsRealtime(float time) : base(() => Time.realtimeSinceStartup, time) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]

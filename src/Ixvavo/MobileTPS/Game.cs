@@ -103,7 +103,7 @@ namespace Ixvavo.MobileTPS
             public int enemyStartIndex, enemyEndIndex, targetScore;
             public float levelTimeStartRange = 120f, levelTimeEndRange = 180f;
             /// <summary>
-            /// This is seconds between spawns, measured in real time by Spawner.
+            /// This is seconds between spawns, measured in scaled time by Spawner, so Pause holds it.
             /// </summary>
             [Range(0.5f,5f)]
             public float enemySpawnRate = 1f;
@@ -260,8 +260,7 @@ namespace Ixvavo.MobileTPS
                     // Random.Range with ints excludes the end. Start 0 and end 3 pick prefab 0, 1
                     // or 2.
                     g = Instantiate(enemy_prefab[Random.Range(levels[levelNo -1].LevelSetting.enemyStartIndex, levels[levelNo - 1].LevelSetting.enemyEndIndex)], map_data.enemy_spawn_point[rand].position, Quaternion.identity);
-                    // WaitForSecondsRealtime ignores Time.timeScale.
-                    yield return new WaitForSecondsRealtime(levels[levelNo - 1].LevelSetting.enemySpawnRate);
+                    yield return new WaitForSeconds(levels[levelNo - 1].LevelSetting.enemySpawnRate);
                 }
         }
         #endregion
