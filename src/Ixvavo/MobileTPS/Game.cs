@@ -335,7 +335,6 @@ namespace Ixvavo.MobileTPS
             GameObject.Find("Music").GetComponent<AudioSource>().Stop();
             GlobalAudioPlayer.audioPlayer.playSFX("LevelFail");
 			yield return new WaitForSeconds(1f);
-			EventGameOver.Invoke();
             // A failed level keeps its score but gets no bonus.
             int newScore = _lvlScore;
             PlayerPrefs.SetInt("TotalScore", newScore + _totalScore);
