@@ -36,9 +36,8 @@ public class GameStart : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // GetKey fires every frame the key is held, so Exit can run several times before the app
-        // quits.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown fires once a press, so holding the key runs Exit once.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             Exit();
         }

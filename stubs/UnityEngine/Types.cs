@@ -77,7 +77,8 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKey(KeyCode key) => Engine.keys.Contains(key);
+        // The host holds a key for one frame, so it is down on that frame.
+        public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key);
     }
 
     public static class AudioListener
