@@ -19,9 +19,8 @@ public class GameStart : MonoBehaviour
         // entering the menu.
         Time.timeScale = 1f;
 
-        // Assumes sound starts on; AudioListener.volume is not read, so a muted listener stays
-        // muted until the first toggle.
-        VolumeTrig = true;
+        // Follows the listener, so a menu reached muted unmutes on the first toggle.
+        VolumeTrig = AudioListener.volume > 0f;
 
         int TotalScore = PlayerPrefs.GetInt("TotalScore");
     }
