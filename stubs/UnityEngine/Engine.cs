@@ -54,7 +54,7 @@ namespace UnityEngine
             }
             foreach (var r in routines.ToArray())
             {
-                if (r.owner == null || !(r.body.Current is CustomYieldInstruction wait && wait.keepWaiting) && !r.body.MoveNext())
+                if (r.owner == null || !(r.body.Current is WaitForSeconds wait && wait.keepWaiting) && !r.body.MoveNext())
                 {
                     routines.Remove(r);
                 }

@@ -131,24 +131,17 @@ namespace UnityEngine
         }
     }
 
-    // A wait that a coroutine yields: over once its clock reaches the end.
-    public class CustomYieldInstruction
+    // A wait that a coroutine yields: over once the scaled clock reaches the end.
+    public class WaitForSeconds
     {
-        readonly Func<float> clock;
         readonly float end;
 
-        internal CustomYieldInstruction(Func<float> clock, float seconds)
+        public WaitForSeconds(float seconds)
         {
-            this.clock = clock;
-            end = clock() + seconds;
+            end = Time.time + seconds;
         }
 
-        public bool keepWaiting => clock() < end;
-    }
-
-    public class WaitForSeconds : CustomYieldInstruction
-    {
-        public WaitForSeconds(float seconds) : base(() => Time.time, seconds) { }
+        public bool keepWaiting => Time.time < end;
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
