@@ -62,8 +62,7 @@ namespace Ixvavo.MobileTPS
         public UnityEvent EventGameOver;
         public UnityEvent EventLevelUp;
 
-        float myTimer, sliderAmount;
-        string Message;
+        float myTimer;
         Image[] inGUI;
         Transform pos;
 
@@ -170,8 +169,7 @@ namespace Ixvavo.MobileTPS
                 // A random duration within the range, 120 to 180 s by default. The slider max
                 // matches it, so the slider drains to zero.
                 myTimer = Random.Range(levels[levelNo - 1].LevelSetting.levelTimeStartRange, levels[levelNo - 1].LevelSetting.levelTimeEndRange);
-                sliderAmount = myTimer;
-                sliderTime.maxValue = sliderAmount;
+                sliderTime.maxValue = myTimer;
             }
             else
             {
@@ -256,10 +254,9 @@ namespace Ixvavo.MobileTPS
                 {
                 // The spawn point list must not be empty.
                 int rand = Random.Range(0, map_data.enemy_spawn_point.Count);
-                    GameObject g;
                     // Random.Range with ints excludes the end. Start 0 and end 3 pick prefab 0, 1
                     // or 2.
-                    g = Instantiate(enemy_prefab[Random.Range(levels[levelNo -1].LevelSetting.enemyStartIndex, levels[levelNo - 1].LevelSetting.enemyEndIndex)], map_data.enemy_spawn_point[rand].position, Quaternion.identity);
+                    Instantiate(enemy_prefab[Random.Range(levels[levelNo -1].LevelSetting.enemyStartIndex, levels[levelNo - 1].LevelSetting.enemyEndIndex)], map_data.enemy_spawn_point[rand].position, Quaternion.identity);
                     yield return new WaitForSeconds(levels[levelNo - 1].LevelSetting.enemySpawnRate);
                 }
         }
@@ -304,7 +301,7 @@ namespace Ixvavo.MobileTPS
 				// removed after 3 s.
 				go.GetComponent<Animator>().SetBool ("idle",true);
 				go.GetComponent<UnityEngine.AI.NavMeshAgent> ().isStopped = true;
-				Destroy (go.gameObject,3f);
+				Destroy (go,3f);
 			}
 		}
         
@@ -336,8 +333,7 @@ namespace Ixvavo.MobileTPS
             GlobalAudioPlayer.audioPlayer.playSFX("LevelFail");
 			yield return new WaitForSeconds(1f);
             // A failed level keeps its score but gets no bonus.
-            int newScore = _lvlScore;
-            PlayerPrefs.SetInt("TotalScore", newScore + _totalScore);
+            PlayerPrefs.SetInt("TotalScore", _lvlScore + _totalScore);
         }
         #endregion
 
@@ -347,9 +343,8 @@ namespace Ixvavo.MobileTPS
         /// </summary>
         IEnumerator Wait_String(string s)
         {
-            Message = s;
             txt_Ins.text = "";
-            foreach (char S1 in Message.ToCharArray())
+            foreach (char S1 in s)
             {
                 txt_Ins.text = txt_Ins.text + S1;
                 yield return new WaitForSeconds(0.1f);
