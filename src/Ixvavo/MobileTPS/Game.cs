@@ -141,9 +141,9 @@ namespace Ixvavo.MobileTPS
                 map_data.enemy_spawn_point.Add(levels[levelNo - 1].LevelSetting.enemySpawnPos[i]);
             }
             // camRotation is applied as local Euler angles on the main camera.
-            var camLoc = Camera.main.transform.localRotation;
-            camLoc.eulerAngles = levels[levelNo -1].LevelSetting.camRotation;
-            Camera.main.transform.localRotation = camLoc;
+            var camRotation = Camera.main.transform.localRotation;
+            camRotation.eulerAngles = levels[levelNo -1].LevelSetting.camRotation;
+            Camera.main.transform.localRotation = camRotation;
             _totalScore = PlayerPrefs.GetInt("TotalScore");
             _lvlScore = 0;
             // The control images stay hidden until StartGame enables them.
@@ -344,9 +344,9 @@ namespace Ixvavo.MobileTPS
         IEnumerator Wait_String(string s)
         {
             txt_Ins.text = "";
-            foreach (char S1 in s)
+            foreach (char letter in s)
             {
-                txt_Ins.text = txt_Ins.text + S1;
+                txt_Ins.text = txt_Ins.text + letter;
                 yield return new WaitForSeconds(0.1f);
             }
             btnOK.SetActive(true);
