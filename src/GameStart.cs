@@ -21,8 +21,6 @@ public class GameStart : MonoBehaviour
 
         // Follows the listener, so a menu reached muted unmutes on the first toggle.
         VolumeTrig = AudioListener.volume > 0f;
-
-        int TotalScore = PlayerPrefs.GetInt("TotalScore");
     }
 
 

@@ -31,7 +31,7 @@ public class Levels : MonoBehaviour
 
     public void InitializeIcons()
     {
-        LevelNo.text = "" + gameObject.name;
+        LevelNo.text = gameObject.name;
         // int.Parse throws on a non-numeric name. The name "3" reads index 2 of icon, Stars and
         // Levels.
         int currentLevel = int.Parse(gameObject.name);
@@ -71,7 +71,7 @@ public class Levels : MonoBehaviour
 
     public void InitializeLevel()
     {
-        LevelNo.text = "" + gameObject.name;
+        LevelNo.text = gameObject.name;
         int currentLevel = int.Parse(gameObject.name);
         int starsActive = LevelManger.ins.Stars[currentLevel - 1];
         Unlock = LevelManger.ins.Levels[currentLevel - 1];
