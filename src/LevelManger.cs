@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Level progress for the level-select tiles and the level scene. Level 1 is always unlocked; level N
-/// is unlocked when PlayerPrefs "Level N" is 1, and its earned stars are in "Stars N".
+/// is unlocked when PlayerPrefs "Level<N>" is 1, and its earned stars are in "Stars<N>".
 /// </summary>
 public class LevelManger : MonoBehaviour
 {
